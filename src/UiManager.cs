@@ -141,6 +141,7 @@ public class UiManager : MonoBehaviour
 
 	public void Vibrations()
 	{
+		Handheld.Vibrate();
 	}
 	public void LevelComplete()
 	{
