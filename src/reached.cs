@@ -76,7 +76,7 @@ public class reached : MonoBehaviour {
 		if (AudioManager.instance)
 		{
 
-			AudioManager.instance.Play("levelcom");
+			AudioManager.instance.Play("LevelCom");
 			UiManager.instance.Vibrations();
 
 		}
@@ -89,7 +89,7 @@ public class reached : MonoBehaviour {
 		if (AudioManager.instance)
 		{
 
-			AudioManager.instance.Play("levelfail");
+			AudioManager.instance.Play("LevelFail");
 			UiManager.instance.Vibrations();
 
 		}
