@@ -204,7 +204,7 @@ namespace UnityEngine
     }
 
     public struct Touch { public TouchPhase phase; }
-    public enum TouchPhase { Began, Moved }
+    public enum TouchPhase { Moved }
 
     // The start program sets this state for a frame.
     public static class Input

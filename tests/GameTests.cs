@@ -282,18 +282,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_CashFillsTheStackAndTheGaugeUpToMax()
-    {
-        var p = Running();
-        for (int i = 0; i < 7; i++) Run("touch atm_machine");
-        Run("wait 0.1");
-        Assert.Equal(61, p.CareerMoney.Count(m => m.activeSelf));
-        Assert.Equal((1f, Color.cyan), (p.gaugeImg.fillAmount, p.gaugeImg.color));
-        Assert.True(p.GaugeAnim.flags["Max"]);
-    }
-
-    [Fact]
-    public void EachCashBandShowsItsStackAndGauge()
+    public void Job13_EachCashBandShowsItsStackAndGauge()
     {
         var p = Running();
         foreach (var (cash, stacks, fill, color) in new[] { (5, 1, 0.01f, Color.red), (20, 8, 0.01f, Color.red), (40, 21, 0.01f, Color.red),
