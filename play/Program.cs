@@ -206,8 +206,11 @@ public static class Game
         var power = Add<PowerUp>("PowerUp", Make("PowerUpParent").transform);
         power.gameObject.AddComponent<Collider>();
         power.gameObject.AddComponent<Rigidbody>();
-        Add<DragMouse>("DragMouse");
-        Add<MouseDrag1>("MouseDrag1").gameObject.AddComponent<Collider>();
+        // In front of the camera, at depth 10.
+        Add<DragMouse>("DragMouse").transform.position = new Vector3(0, 0, 10);
+        var drag1 = Add<MouseDrag1>("MouseDrag1");
+        drag1.gameObject.AddComponent<Collider>();
+        drag1.transform.position = new Vector3(0, 0, 10);
     }
 
     static void Gates(type_operation type1, int number1, type_operation type2, int number2)

@@ -220,12 +220,13 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => axisName == "Mouse X" ? mouseX : 0;
     }
 
-    // No renderer: a fixed mapping of a 1080 x 1920 screen, 100 pixels a world unit, x = 0 in its middle.
+    // No renderer: a perspective camera at the origin looking along z, on a 1080 x 1920 screen with
+    // x = 0 in its middle; at depth 10, 100 pixels a world unit.
     public class Camera
     {
         public static Camera main { get; } = new Camera();
-        public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x * 100 + 540, p.y * 100, p.z);
-        public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3((p.x - 540) / 100, p.y / 100, p.z);
+        public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x * 1000 / p.z + 540, p.y * 1000 / p.z, p.z);
+        public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3((p.x - 540) * p.z / 1000, p.y * p.z / 1000, p.z);
         public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / 1080, p.y / Screen.height, p.z);
     }
 
