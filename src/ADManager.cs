@@ -180,18 +180,18 @@ public class ADManager : MonoBehaviour
             }
         }
 
-        // The keys are copied so entries can be removed during the loop. A callback that calls
-        // setTimeOut changes times.Count, and the loop then reads past the copied list.
+        // The keys are copied so entries can be removed, and callbacks can call setTimeOut, during
+        // the loop. An entry is removed before its callback runs, so the callback can add it again.
         List<Action> keys = new List<Action>(times.Keys);
-        for (int j = 0; j < times.Count; j++)
+        for (int j = 0; j < keys.Count; j++)
         {
             Action key = keys[j];
             float value = times[keys[j]];
             times[key] = times[key] - Time.unscaledDeltaTime;
             if (times[keys[j]] <= 0)
             {
-                keys[j].Invoke();
                 times.Remove(keys[j]);
+                keys[j].Invoke();
             }
         }
     }
@@ -264,9 +264,10 @@ public class ADManager : MonoBehaviour
     private int ADIndex;
     public void showVideo(ADCallback adc, int index)
     {
-        // Clearing action makes onVideoComplete use the ADCallback path. Note that falsecb from an
-        // earlier Action overload call is not cleared here.
+        // Clearing action makes onVideoComplete use the ADCallback path, and clearing falsecb keeps
+        // an earlier Action overload call's failure callback out of this video's answers.
         action = null;
+        falsecb = null;
         print("==showVideo==");
 
         ADIndex = index;
@@ -310,9 +311,9 @@ public class ADManager : MonoBehaviour
     Action exitcb;
     public void showVideo(Action action1, Action falsecb = null)
     {
-        // Completion prefers action over adcallback, but on failure or close both adcallback and
-        // falsecb fire if they are set.
+        // Clearing adcallback keeps an earlier ADCallback overload call out of this video's answers.
         action = action1;
+        adcallback = null;
         this.falsecb = falsecb;
         if (ggtype == 0)
         {

@@ -127,7 +127,7 @@ public class GameTests
         Assert.True(Shown("btn1") && Shown("btn2"));
         Assert.Contains("android: androidToast(恭喜获得奖励)", Run("send ADManager enterVivoGameCenterSucccess"));
         Assert.False(Shown("btn1") || Shown("btn2"));
-        Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("vivo_gamecenter_day"));
+        Assert.Equal((int)(DateTime.Now - DateTime.MinValue).TotalDays, PlayerPrefs.GetInt("vivo_gamecenter_day"));
         Run("send levelloder PlayGame", "send UiManager mun", "wait 0.1");
         Assert.False(Shown("btn1"));
     }
@@ -543,6 +543,14 @@ public class GameTests
         Assert.Equal(1, fired);
         Run("wait 2");
         Assert.Equal(1, fired);
+        // A callback can set itself again.
+        Action again = null;
+        again = () => { if (++fired == 2) ADManager._instance.setTimeOut(again, 1); };
+        ADManager._instance.setTimeOut(again, 1);
+        Run("wait 1.1");
+        Assert.Equal(2, fired);
+        Run("wait 1");
+        Assert.Equal(3, fired);
     }
 
     [Fact]
