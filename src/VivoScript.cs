@@ -11,10 +11,10 @@ public class VivoScript : MonoBehaviour
     void Start()
     {
         int day;
-        day = System.DateTime.Now.Day;
+        day = (int)(System.DateTime.Now - System.DateTime.MinValue).TotalDays;
 
-        // Only the day of the month is stored, so the same day number in a later month also counts
-        // as already claimed.
+        // The day is stored as a count of days since year 1, so only the same date counts as
+        // already claimed.
         var recourdday = PlayerPrefs.GetInt("vivo_gamecenter_day", 0);
         print("=======recourdday:" + recourdday);
         if (day == recourdday)
@@ -42,7 +42,7 @@ public class VivoScript : MonoBehaviour
             btn2.SetActive(false);
             ADManager._instance.androidToast("恭喜获得奖励");
 
-            int day = System.DateTime.Now.Day;
+            int day = (int)(System.DateTime.Now - System.DateTime.MinValue).TotalDays;
 
             PlayerPrefs.SetInt("vivo_gamecenter_day", day);
         });
