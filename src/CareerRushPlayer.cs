@@ -367,12 +367,13 @@ public class CareerRushPlayer : MonoBehaviour {
             {
                 levelCash = levelCash - tmp.number;
                 StartCoroutine(loseparticleWait());
-                // At zero or below the player stops and failure is reported at once. Update also
-                // catches a negative total through GameFinishWait.
+                // At zero or below the run stops and failure is reported at once. isComplete keeps
+                // Update and steering from going on, so the failure is not reported again.
                 if (levelCash <= 0)
                 {
 
                     spline.followSpeed = 0f;
+                    isComplete = true;
                     UiManager.instance.playerfail();
                     totalCash.text = levelCash.ToString();
                 }
@@ -400,6 +401,7 @@ public class CareerRushPlayer : MonoBehaviour {
                 {
 
                     spline.followSpeed = 0f;
+                    isComplete = true;
                     UiManager.instance.playerfail();
                     totalCash.text = levelCash.ToString();
                 }
@@ -415,7 +417,8 @@ public class CareerRushPlayer : MonoBehaviour {
                 levelCash -= (levelCash * tmp.number / 100);
                 if (levelCash <= 0)
                 {
-                   
+                    spline.followSpeed = 0f;
+                    isComplete = true;
                     UiManager.instance.playerfail();
                     totalCash.text = levelCash.ToString();
                 }
@@ -435,7 +438,8 @@ public class CareerRushPlayer : MonoBehaviour {
                 levelCash -= 2;
                 if (levelCash <= 0)
                 {
-
+                    spline.followSpeed = 0f;
+                    isComplete = true;
                     UiManager.instance.playerfail();
                     totalCash.text = levelCash.ToString();
                 }
