@@ -40,7 +40,7 @@ public class ADManager : MonoBehaviour
     private Action action;
     private Action falsecb;
 
-    private float bannertimejg = 15f;
+    private float bannertime = 15f;
     private float inserttime = 60f;
 
     private float insertTimeCount = 0;
@@ -71,10 +71,10 @@ public class ADManager : MonoBehaviour
     }
 
     private GameObject logoimg;
-    private float bjgcount;
+    private float bannercount;
     private float insertcount;
     private GameObject insertobj;
-    private GameObject banerobj;
+    private GameObject bannerobj;
     private GameObject videoobj;
     private GameObject entergameCenter;
     public bool isshowjk = false;
@@ -106,18 +106,16 @@ public class ADManager : MonoBehaviour
 
         insertobj = transform.Find("Canvas1").Find("ADTest").Find("InsertTest").gameObject;
 
-        banerobj = transform.Find("Canvas1").Find("ADTest").Find("bannerTest").gameObject;
+        bannerobj = transform.Find("Canvas1").Find("ADTest").Find("bannerTest").gameObject;
 
         videoobj = transform.Find("Canvas1").Find("ADTest").Find("videoTest").gameObject;
 
         entergameCenter = transform.Find("Canvas1").Find("ADTest").Find("gameCenterDialog").gameObject;
 
-        var height = Screen.height;
-
-        var height1 = banerobj.GetComponent<RectTransform>().rect.height;
+        var height = bannerobj.GetComponent<RectTransform>().rect.height;
         // Lifts the banner test object so its bottom edge sits at y = 0. A 100 px tall rect, for
         // example, gets centred at y = 50.
-        banerobj.transform.position = new Vector3(banerobj.transform.position.x, 0 + height1 / 2, banerobj.transform.position.z);
+        bannerobj.transform.position = new Vector3(bannerobj.transform.position.x, 0 + height / 2, bannerobj.transform.position.z);
 
         if (isGuoNei)
         {
@@ -158,10 +156,10 @@ public class ADManager : MonoBehaviour
             insertTimeCount -= Time.unscaledDeltaTime;
         }
 
-        bjgcount += Time.unscaledDeltaTime;
-        if (bjgcount >= bannertimejg)
+        bannercount += Time.unscaledDeltaTime;
+        if (bannercount >= bannertime)
         {
-            bjgcount = 0;
+            bannercount = 0;
             showBanner();
         }
 
@@ -186,20 +184,19 @@ public class ADManager : MonoBehaviour
         for (int j = 0; j < keys.Count; j++)
         {
             Action key = keys[j];
-            float value = times[keys[j]];
             times[key] = times[key] - Time.unscaledDeltaTime;
-            if (times[keys[j]] <= 0)
+            if (times[key] <= 0)
             {
-                times.Remove(keys[j]);
-                keys[j].Invoke();
+                times.Remove(key);
+                key.Invoke();
             }
         }
     }
 
-    Action evgcsuccb;
+    Action gamecentercb;
     public void enterVivoGameCenter(Action succcb)
     {
-        evgcsuccb = succcb;
+        gamecentercb = succcb;
         AndroidJavaClass unityPlayer = new AndroidJavaClass(calssl);
         unityPlayer.CallStatic("enterVivoGameCenter");
     }
@@ -209,9 +206,9 @@ public class ADManager : MonoBehaviour
     /// </summary>
     public void enterVivoGameCenterSucccess()
     {
-        if (evgcsuccb != null)
+        if (gamecentercb != null)
         {
-            evgcsuccb();
+            gamecentercb();
         }
     }
 
