@@ -351,21 +351,20 @@ public class CareerRushPlayer : MonoBehaviour {
         {
             // The gate must carry an OperationType. The active flag makes each gate count once,
             // and its paired gate is switched off too, so only one of the pair can apply.
-            OperationType tmp = other.GetComponent<OperationType>();
+            OperationType gate = other.GetComponent<OperationType>();
 
-            if (!tmp.active)
+            if (!gate.active)
                 return;
 
-            // Type 0 is the enum's first value, treated as addition.
-            if (tmp.type == 0)
+            if (gate.type == type_operation.add)
             {
-                levelCash = levelCash + tmp.number;
+                levelCash = levelCash + gate.number;
                 StartCoroutine(WinparticleWait());
                 totalCash.text = levelCash.ToString();
             }
-            else if (tmp.type == type_operation.decrease)
+            else if (gate.type == type_operation.decrease)
             {
-                levelCash = levelCash - tmp.number;
+                levelCash = levelCash - gate.number;
                 StartCoroutine(loseparticleWait());
                 // At zero or below the run stops and failure is reported at once. isComplete keeps
                 // Update and steering from going on, so the failure is not reported again.
@@ -384,18 +383,18 @@ public class CareerRushPlayer : MonoBehaviour {
 
             }
 
-            else if (tmp.type == type_operation.multi)
+            else if (gate.type == type_operation.multi)
             {
                 // For example, 12 × 3 = 36.
-                levelCash *= tmp.number;
+                levelCash *= gate.number;
                 StartCoroutine(WinparticleWait());
                 totalCash.text = levelCash.ToString();
             }
-            else if (tmp.type == type_operation.div)
+            else if (gate.type == type_operation.div)
             {
                 // Integer division truncates, so 7 / 2 gives 3. number must not be 0, or this
                 // throws DivideByZeroException.
-                levelCash /= tmp.number;
+                levelCash /= gate.number;
                 StartCoroutine(loseparticleWait());
                 if (levelCash <= 0)
                 {
@@ -410,11 +409,11 @@ public class CareerRushPlayer : MonoBehaviour {
                     totalCash.text = levelCash.ToString();
                 }
             }
-            else if (tmp.type == type_operation.taxes)
+            else if (gate.type == type_operation.taxes)
             {
                 // A percentage loss in integer maths: 45 at 20% loses 9 and leaves 36. Truncation
                 // means 4 at 20% loses nothing.
-                levelCash -= (levelCash * tmp.number / 100);
+                levelCash -= (levelCash * gate.number / 100);
                 if (levelCash <= 0)
                 {
                     spline.followSpeed = 0f;
@@ -427,13 +426,13 @@ public class CareerRushPlayer : MonoBehaviour {
                     totalCash.text = levelCash.ToString();
                 }
             }
-            else if (tmp.type == type_operation.rdm_taxes)
+            else if (gate.type == type_operation.rdm_taxes)
             {
                 // Same integer percentage, but added: 45 at 20% becomes 54.
-                levelCash += (levelCash * tmp.number / 100);
+                levelCash += (levelCash * gate.number / 100);
                 totalCash.text = levelCash.ToString();
             }
-            else if (tmp.type == type_operation.fls)
+            else if (gate.type == type_operation.fls)
             {
                 levelCash -= 2;
                 if (levelCash <= 0)
@@ -448,18 +447,18 @@ public class CareerRushPlayer : MonoBehaviour {
                     totalCash.text = levelCash.ToString();
                 }
             }
-            else if (tmp.type == type_operation.tr)
+            else if (gate.type == type_operation.tr)
             {
                 levelCash += 2;
                 totalCash.text = levelCash.ToString();
             }
 
             // Set after the branch, so every gate type is consumed, including unknown ones.
-            tmp.active = false;
+            gate.active = false;
 
-            if (tmp.other_collider != null)
+            if (gate.other_collider != null)
             {
-                tmp.other_collider.active = false;
+                gate.other_collider.active = false;
             }
 
 
