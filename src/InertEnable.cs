@@ -7,11 +7,11 @@ public class InertEnable : MonoBehaviour
     /// <summary>
     /// This counter is shared by every instance and counts all enables since the app launched.
     /// </summary>
-    static int intime;
+    static int enableCount;
 
     private void OnEnable()
     {
-        intime++;
+        enableCount++;
         if (isdelay)
         {
             // With isdelay set, the log runs on a later frame instead of inside OnEnable.
@@ -26,6 +26,6 @@ public class InertEnable : MonoBehaviour
 
     void iv()
     {
-        print(this.gameObject.name + "==onenable"+intime);
+        print(this.gameObject.name + "==onenable"+enableCount);
     }
 }

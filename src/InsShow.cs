@@ -38,7 +38,7 @@ public class InsShow : MonoBehaviour
             if (IsDelay) 
             {
                 // The delay uses realtime, so it still fires while timeScale is 0.
-                StartCoroutine(DalayIns());
+                StartCoroutine(DelayIns());
             } 
             else 
             {
@@ -56,7 +56,7 @@ public class InsShow : MonoBehaviour
         }
     }
 
-    IEnumerator DalayIns()
+    IEnumerator DelayIns()
     {
         yield return new WaitForSecondsRealtime(DelayTime);
         ShowInsert();

@@ -15,9 +15,9 @@ public class VivoScript : MonoBehaviour
 
         // The day is stored as a count of days since year 1, so only the same date counts as
         // already claimed.
-        var recourdday = PlayerPrefs.GetInt("vivo_gamecenter_day", 0);
-        print("=======recourdday:" + recourdday);
-        if (day == recourdday)
+        var recordday = PlayerPrefs.GetInt("vivo_gamecenter_day", 0);
+        print("=======recordday:" + recordday);
+        if (day == recordday)
         {
             btn1.SetActive(false);
         }
