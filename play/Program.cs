@@ -117,17 +117,17 @@ public static class Game
         Add<AudioManager>("AudioManager").sounds = new[] { "LevelCom", "LevelFail" }
             .Select(n => new Sound { name = n, clip = new AudioClip { name = n } }).ToArray();
 
-        var loder = Add<levelloder>("levelloder");
-        loder.menu = Make("menu", loder.transform);
-        loder.shop = Make("shop", loder.transform, false);
-        var shopAd = loder.shop.AddComponent<InsShow>();
+        var loader = Add<levelloder>("levelloder");
+        loader.menu = Make("menu", loader.transform);
+        loader.shop = Make("shop", loader.transform, false);
+        var shopAd = loader.shop.AddComponent<InsShow>();
         shopAd.ShowOnEnable = shopAd.IsDelay = true;
         shopAd.DelayTime = 0.5f;
-        loder.shop.AddComponent<InertEnable>();
-        loder.loading = Make("loading", loder.transform, false);
-        var loadingAd = loder.loading.AddComponent<InsShow>();
+        loader.shop.AddComponent<InertEnable>();
+        loader.loading = Make("loading", loader.transform, false);
+        var loadingAd = loader.loading.AddComponent<InsShow>();
         loadingAd.RefreshBanner = loadingAd.ShowOnDisable = true;
-        loder.loading.AddComponent<InertEnable>().isdelay = true;
+        loader.loading.AddComponent<InertEnable>().isdelay = true;
 
         var num = Add<levelnum>("levelnum");
         num.levelnum1 = Add<Text>("levelnum1", num.transform);
