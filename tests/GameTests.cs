@@ -63,7 +63,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job01_MenuOpensWithTheLevelsAndAnInterstitialAfterThreeAndAHalfSeconds()
+    public void MenuOpensWithTheLevelsAndAnInterstitialAfterThreeAndAHalfSeconds()
     {
         Assert.DoesNotContain(Insert, Start("en", null, "wait 3.4"));
         Assert.True(Shown("menu") && !Shown("shop") && !Shown("loading"));
@@ -72,7 +72,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job01_OnceTheCnLogoHasGoneTheMenuAsksAfterOneSecond()
+    public void OnceTheCnLogoHasGoneTheMenuAsksAfterOneSecond()
     {
         Start("cn", "3", "wait 0.1");
         Assert.True(Shown("Image"));
@@ -85,7 +85,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job02_ShopShowsLoadingForOneSecondThenTheShop()
+    public void ShopShowsLoadingForOneSecondThenTheShop()
     {
         Start("en", null, "wait 0.1", "send levelloder shopPanel", "wait 0.9");
         Assert.True(Shown("loading") && !Shown("shop"));
@@ -94,7 +94,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job03_PlayStoresLevelOneOnAFirstRunAndLoadsTheSavedLevel()
+    public void PlayStoresLevelOneOnAFirstRunAndLoadsTheSavedLevel()
     {
         Start("en", null, "send levelloder PlayGame");
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("level"), Scene));
@@ -120,7 +120,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job04_VivoRewardHidesBothButtonsAndIsKeptForTheDay()
+    public void VivoRewardHidesBothButtonsAndIsKeptForTheDay()
     {
         Start("en", null, "wait 0.1", "send VivoScript clickbtn");
         Assert.Contains("android: enterVivoGameCenter()", Run("send VivoScript open"));
@@ -133,7 +133,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job05_MoreGamesAndPrivacyShowInCnOnlyAndAskAndroid()
+    public void MoreGamesAndPrivacyShowInCnOnlyAndAskAndroid()
     {
         Start("en", null, "wait 0.1");
         Assert.False(Shown("More") || Shown("Privacy"));
@@ -143,7 +143,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job06_InsShowAsksWhenEnabledAtOnceOrLaterRefreshesTheBannerAndAsksWhenDisabled()
+    public void InsShowAsksWhenEnabledAtOnceOrLaterRefreshesTheBannerAndAsksWhenDisabled()
     {
         Start("cn", "4", "wait 0.1");
         Assert.Equal(1, Count(Run("send VivoScript clickbtn"), Insert));
@@ -153,7 +153,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job06_ADGGTypeHidesItsObjectWithoutAdsAndInertEnableCountsEveryEnable()
+    public void ADGGTypeHidesItsObjectWithoutAdsAndInertEnableCountsEveryEnable()
     {
         Start("cn", null, "wait 0.1");
         Assert.False(Shown("videoButton"));
@@ -165,7 +165,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job07_LevelOpensWithPanelsHiddenItsLabelAndAnInterstitialAfterOneSecond()
+    public void LevelOpensWithPanelsHiddenItsLabelAndAnInterstitialAfterOneSecond()
     {
         Start("cn", "4", "wait 0.1", "send levelloder PlayGame");
         Assert.Equal(0, Count(Run("wait 0.9"), Insert));
@@ -175,7 +175,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job08_TapStartsTheRunAndTheFirstTipStopsTimeUntilClosed()
+    public void TapStartsTheRunAndTheFirstTipStopsTimeUntilClosed()
     {
         Start("cn", "4", "wait 0.1", "send levelloder PlayGame", "wait 1.1", "send Player PlayGame");
         var p = Player;
@@ -191,7 +191,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job09_MovingTouchesShiftTheRunnerAtMostThreeAndItRunsForward()
+    public void MovingTouchesShiftTheRunnerAtMostThreeAndItRunsForward()
     {
         var p = Running();
         Run("swipe 10");
@@ -206,7 +206,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_PickupsAndObstaclesChangeTheCashByTheirTag()
+    public void PickupsAndObstaclesChangeTheCashByTheirTag()
     {
         var p = Running();
         foreach (var (tag, change) in new[] { ("atm_machine", 20), ("atm_machine", 20), ("Cash", 1), ("bundle_cash", 5), ("GoodDoor", 15),
@@ -223,7 +223,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_EachKindOfGateWorksItsSumOnTheCash()
+    public void EachKindOfGateWorksItsSumOnTheCash()
     {
         var p = Running();
         foreach (var (gate, cash) in new[] { ("add20", 21), ("multi2", 42), ("taxes20", 34), ("fls", 32) })
@@ -270,7 +270,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_OutfitsSwapTheDressAndTheStatus()
+    public void OutfitsSwapTheDressAndTheStatus()
     {
         var p = Running();
         foreach (var (tag, dress, status) in new[] { ("gamer", 1, "玩家"), ("astronaut", 2, "宇航员"), ("racer", 3, "比赛者"), ("clown", 4, "小丑") })
@@ -282,7 +282,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_EachCashBandShowsItsStackAndGauge()
+    public void EachCashBandShowsItsStackAndGauge()
     {
         var p = Running();
         foreach (var (cash, stacks, fill, color) in new[] { (5, 1, 0.01f, Color.red), (20, 8, 0.01f, Color.red), (40, 21, 0.01f, Color.red),
@@ -298,7 +298,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_FinishAboveEightyOpensTheDoorAndShowsTheWinPanelLater()
+    public void FinishAboveEightyOpensTheDoorAndShowsTheWinPanelLater()
     {
         var p = Running();
         for (int i = 0; i < 4; i++) Run("touch atm_machine");
@@ -329,7 +329,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_LevelButtonsPauseResumeAndMoveBetweenScenes()
+    public void LevelButtonsPauseResumeAndMoveBetweenScenes()
     {
         Running();
         Run("send UiManager Pause");
@@ -356,7 +356,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_ChartboostButtonShowsACachedInterstitialOnceAScene()
+    public void ChartboostButtonShowsACachedInterstitialOnceAScene()
     {
         Running();
         Assert.Contains("chartboost: interstitial shown", Run("send UiManager Ads"));
@@ -364,7 +364,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_GoalIdlesTheRunnerShowsThePopsThenTheWinPanel()
+    public void GoalIdlesTheRunnerShowsThePopsThenTheWinPanel()
     {
         var p = Running();
         Run("touch goal");
@@ -378,7 +378,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_PlayerFailSoundsAtOnceAndShowsTheLossPanelAfterTwoSeconds()
+    public void PlayerFailSoundsAtOnceAndShowsTheLossPanelAfterTwoSeconds()
     {
         Running();
         var fail = Run("send Player playerfail");
@@ -391,7 +391,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job18_TheFinishShowsItsEffectAndAPowerUpRemovesItsParent()
+    public void TheFinishShowsItsEffectAndAPowerUpRemovesItsParent()
     {
         Running();
         Run("touch Finish", "touch PowerUp");
@@ -399,7 +399,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job19_DragsMoveTheirObjectsSideways()
+    public void DragsMoveTheirObjectsSideways()
     {
         Running();
         Run("drag DragMouse 648");
@@ -409,7 +409,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job20_SoundsPlayAndPauseWithALittleRandomVolumeAndPitch()
+    public void SoundsPlayAndPauseWithALittleRandomVolumeAndPitch()
     {
         var log = Start("en", null, "send AudioManager Play LevelCom", "send AudioManager Pause LevelFail", "send AudioManager Play nothing");
         var play = Regex.Match(log, @"sound: play LevelCom volume ([\d.]+) pitch ([\d.]+)");
@@ -420,7 +420,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job21_FanyiTranslatesTheFourStatusWords()
+    public void FanyiTranslatesTheFourStatusWords()
     {
         Running();
         var words = new[] { "Exchange", "Invest", "Borrow", "trade", "Trade" }.Select(Player.fanyi);
@@ -428,7 +428,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job22_OneADManagerAndAudioManagerSurviveTheStrategyIsReadAndTheCnLogoShows()
+    public void OneADManagerAndAudioManagerSurviveTheStrategyIsReadAndTheCnLogoShows()
     {
         var start = Start("cn", "2", "wait 0.1");
         var ad = ADManager._instance;
@@ -472,7 +472,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job23_TheBannerIsAskedForEveryFifteenSecondsAndEnInterstitialsEveryMinute()
+    public void TheBannerIsAskedForEveryFifteenSecondsAndEnInterstitialsEveryMinute()
     {
         Start("en", null, "wait 4");
         Assert.Equal(1, Count(Run("wait 15"), "android: showBanner()"));
@@ -481,7 +481,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job24_RewardedVideoAnswersRunTheCallbacksAndToastInTheRegionsLanguage()
+    public void RewardedVideoAnswersRunTheCallbacksAndToastInTheRegionsLanguage()
     {
         Start("en", null, "wait 0.1");
         var answers = new Answers();
@@ -517,7 +517,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job25_ExitTriesAnInterstitialAsksAndroidAndRunsTheExitAction()
+    public void ExitTriesAnInterstitialAsksAndroidAndRunsTheExitAction()
     {
         Start("en", null, "wait 5");
         bool exited = false;
@@ -531,7 +531,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job26_SetTimeOutRunsOnceAfterItsSecondsOfRealTime()
+    public void SetTimeOutRunsOnceAfterItsSecondsOfRealTime()
     {
         Running();
         Run("send UiManager Pause");
@@ -554,7 +554,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job27_AndroidToastPassesItsText()
+    public void AndroidToastPassesItsText()
     {
         Start("en", null);
         Assert.Contains("android: androidToast(你好)", Output(() => ADManager._instance.androidToast("你好")));
